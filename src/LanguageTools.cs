@@ -56,6 +56,7 @@ namespace ImageResize
             if (cfgNode == null)
             {
                 // create new configuration
+                xmlConfig = new XmlDocument();
                 XmlDeclaration xmldecl = xmlConfig.CreateXmlDeclaration("1.0", "utf-8", null);
                 cfgNode = xmlConfig.CreateElement("config");
                 // On an empty document DocumentElement is null, so this appends the declaration,
@@ -482,6 +483,7 @@ namespace ImageResize
         {
             if (configurationLoaded)
             {
+                Directory.CreateDirectory(Path.GetDirectoryName(configurationFile));
                 xmlConfig.Save(configurationFile);
             }
         }
