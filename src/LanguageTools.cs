@@ -180,10 +180,10 @@ namespace ImageResize
                     {
                         if (childFound.Name.CompareTo("language") == 0)
                         {
-                            string childLang = childFound.Attributes["code"].InnerText;
+                            string childLang = childFound.Attributes["code"]?.InnerText ?? "";
                             if (childLang.Length > 0)
                             {
-                                string childName = childFound.Attributes["name"].InnerText;
+                                string childName = childFound.Attributes["name"]?.InnerText ?? "";
                                 if (childName.Length > 0)
                                 {
                                     lngList.Add(childLang + "=" + childName);
@@ -196,7 +196,7 @@ namespace ImageResize
                                             string cmpName = "";
                                             foreach (System.Xml.XmlNode cmp in cmpNode.ChildNodes)
                                             {
-                                                cmpName = cmp.Attributes["name"].InnerText;
+                                                cmpName = cmp.Attributes?["name"]?.InnerText ?? "";
                                                 if (cmpName.Length > 0)
                                                 {
                                                     // Only components with a non-empty name attribute
@@ -230,7 +230,7 @@ namespace ImageResize
             {
                 foreach (System.Xml.XmlNode node in cmpNode.ChildNodes)
                 {
-                    if (node.Attributes["name"].InnerText.CompareTo(componentName) == 0)
+                    if (node.Attributes?["name"]?.InnerText.CompareTo(componentName) == 0)
                     {
                         nodeData = node;
                         return true;
@@ -307,7 +307,7 @@ namespace ImageResize
             {
                 foreach (System.Xml.XmlNode node in msgNode.ChildNodes)
                 {
-                    System.Xml.XmlAttribute attribData = node.Attributes["messageid"];
+                    System.Xml.XmlAttribute attribData = node.Attributes?["messageid"];
                     if ((attribData != null) && (attribData.InnerText.CompareTo(msgID.ToString()) == 0))
                     {
                         messageText = node.InnerText;

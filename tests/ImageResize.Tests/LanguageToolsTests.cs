@@ -83,6 +83,31 @@ namespace ImageResize.Tests
         }
 
         [Fact]
+        public void commentsAndEntriesWithoutNamesInTheLanguageFileArePassedOver()
+        {
+            startWith(null);
+            string languageFile = new LanguageTools().languageFileName;
+            string languageText = File.ReadAllText(languageFile);
+            try
+            {
+                File.WriteAllText(languageFile, languageText.Replace("<languages>", "<languages><language code=\"fr-FR\"/>")
+                    .Replace("<components>", "<components><!-- note --><component>unnamed</component>")
+                    .Replace("<messages>", "<messages><!-- note -->"));
+                LanguageTools languageTools = new LanguageTools();
+                string menuText;
+
+                Assert.Equal(new[] { "en-GB=English", "de-DE=Deutsch" }, languageTools.languageList);
+                Assert.True(languageTools.getComponentText("languageMenu", out menuText));
+                Assert.Equal("&Language", menuText);
+                Assert.Equal("No help is available for this item.", languageTools.getMessage(1, "fallback"));
+            }
+            finally
+            {
+                File.WriteAllText(languageFile, languageText);
+            }
+        }
+
+        [Fact]
         public void translateFormReachesColumnsContextMenusAndNestedMenus()
         {
             startWith(null);
