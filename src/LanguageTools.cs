@@ -137,8 +137,8 @@ namespace ImageResize
             object[] attribList = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(System.Resources.NeutralResourcesLanguageAttribute), false);
             if (attribList.Length > 0)
             {
-                System.Resources.NeutralResourcesLanguageAttribute clintAssemblyCultureAttribute = (System.Resources.NeutralResourcesLanguageAttribute)attribList[0];
-                return clintAssemblyCultureAttribute.CultureName;
+                System.Resources.NeutralResourcesLanguageAttribute assemblyCultureAttribute = (System.Resources.NeutralResourcesLanguageAttribute)attribList[0];
+                return assemblyCultureAttribute.CultureName;
             }
             return "en-GB";
         }
